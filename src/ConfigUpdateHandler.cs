@@ -1,0 +1,4 @@
+/// <summary>
+/// Handles configuration updates.
+/// </summary>
+public delegate void ConfigUpdateHandler(YandexAppMetricaConfig config);
