@@ -103,6 +103,7 @@ m_Timer += Time.deltaTime;
 	if(m_Timer >= m_WaitTime)
 	{
 		m_Timer = 0f;
+		CheckLoadedAd();
 	}
 }// Update
 

@@ -85,8 +85,8 @@ public class DailyChallengeScript : MonoBehaviour
             itemSettings.SetSettings = item;
 
             m_RewardsList.Add(itemSettings);
-            // Only an item whose DayIndex equals the saved day becomes the current reward; if none
-            // matches, m_CurrentReward stays null and claiming will throw.
+            // Only an item whose DayIndex equals the saved day becomes the current reward; the saved
+            // day wraps to 1 after the last, so one matches.
             if (m_CurrentDay == item.DayIndex)
             {
                 m_CurrentReward = itemSettings;
@@ -190,12 +190,11 @@ public class DailyChallengeScript : MonoBehaviour
 
     void CalculateReward(int _koef)
     {
-        m_CurrencyText.text = GameCurrencyController.Instance.GetCurrency.ToString();
-
         // Next claim opens 24 hours from now, not at midnight.
         PlayerPrefs.SetString(Constants.Challenge_DailyChallenge, DateTime.Now.AddDays(1).ToString());
-        // Saved before CalculateTimer so item states read the next day on their next OnEnable.
-        PlayerPrefs.SetInt(Constants.DailyChallenge_CurrentDay, m_CurrentReward.GetDayIndex + 1);
+        // Saved before CalculateTimer so item states read the next day on their next OnEnable; the
+        // day after the last is day 1 again.
+        PlayerPrefs.SetInt(Constants.DailyChallenge_CurrentDay, m_CurrentReward.GetDayIndex % m_RewardsList.Count + 1);
         CalculateTimer();
 
         m_DailyChallengeContainer.gameObject.SetActive(false);
@@ -210,5 +209,7 @@ public class DailyChallengeScript : MonoBehaviour
                 PlayerPrefs.SetInt(m_CurrentReward.GetSkinCode, 1);
                 break;
         }
+
+        m_CurrencyText.text = GameCurrencyController.Instance.GetCurrency.ToString();
     }
 }

@@ -101,7 +101,7 @@ public class GameCurrencyController : MonoBehaviour
     /// <summary>
     /// Achievement types without a case yield 0, so they never pay a bonus.
     /// </summary>
-    private int GetValueFromStatitic(StatisticModel _model, AchievementTypes _type)
+    public int GetValueFromStatitic(StatisticModel _model, AchievementTypes _type)
     {
         switch (_type)
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -31,4 +32,14 @@ public class Player
 public class Meta
 {
     public Player player;
+}
+
+/// <summary>
+/// A server reply: the players, and the current player's positions when asked for.
+/// </summary>
+[System.Serializable]
+public class DataFromServerModel
+{
+    public List<UserModel> data = new List<UserModel>();
+    public Meta meta;
 }
