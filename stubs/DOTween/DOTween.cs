@@ -168,80 +168,60 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform _target, Vector3 _endValue, float _duration, bool _snapping = false)
+        /// <summary>
+        /// A tween that reads the value at its start and moves it to the end value.
+        /// </summary>
+        private static Tweener To<T>(Object _target, float _duration, System.Func<T> _getter, System.Action<T> _setter, System.Func<T, float, T> _lerp)
         {
             return new Tweener(_target, _duration, () =>
             {
-                Vector3 from = _target.position;
-                return t => _target.position = Vector3.Lerp(from, _endValue, t);
+                T from = _getter();
+                return t => _setter(_lerp(from, t));
             });
+        }
+
+        public static Tweener DOMove(this Transform _target, Vector3 _endValue, float _duration, bool _snapping = false)
+        {
+            return To(_target, _duration, () => _target.position, v => _target.position = v, (from, t) => Vector3.Lerp(from, _endValue, t));
         }
 
         public static Tweener DORotate(this Transform _target, Vector3 _endValue, float _duration, RotateMode _mode = RotateMode.Fast)
         {
-            return new Tweener(_target, _duration, () =>
-            {
-                Vector3 from = _target.eulerAngles;
-                return t => _target.eulerAngles = Vector3.Lerp(from, _endValue, t);
-            });
+            return To(_target, _duration, () => _target.eulerAngles, v => _target.eulerAngles = v, (from, t) => Vector3.Lerp(from, _endValue, t));
         }
 
         public static Tweener DOScale(this Transform _target, Vector3 _endValue, float _duration)
         {
-            return new Tweener(_target, _duration, () =>
-            {
-                Vector3 from = _target.localScale;
-                return t => _target.localScale = Vector3.Lerp(from, _endValue, t);
-            });
+            return To(_target, _duration, () => _target.localScale, v => _target.localScale = v, (from, t) => Vector3.Lerp(from, _endValue, t));
         }
 
         public static Tweener DOJump(this Transform _target, Vector3 _endValue, float _jumpPower, int _numJumps, float _duration)
         {
-            return new Tweener(_target, _duration, () =>
+            return To(_target, _duration, () => _target.position, v => _target.position = v, (from, t) =>
             {
-                Vector3 from = _target.position;
-                return t =>
-                {
-                    float hop = (t * _numJumps) % 1;
-                    _target.position = Vector3.Lerp(from, _endValue, t) + Vector3.up * (_jumpPower * 4 * hop * (1 - hop));
-                };
+                float hop = (t * _numJumps) % 1;
+                return Vector3.Lerp(from, _endValue, t) + Vector3.up * (_jumpPower * 4 * hop * (1 - hop));
             });
         }
 
         public static Tweener DOFade(this CanvasGroup _target, float _endValue, float _duration)
         {
-            return new Tweener(_target, _duration, () =>
-            {
-                float from = _target.alpha;
-                return t => _target.alpha = Mathf.Lerp(from, _endValue, t);
-            });
+            return To(_target, _duration, () => _target.alpha, v => _target.alpha = v, (from, t) => Mathf.Lerp(from, _endValue, t));
         }
 
         public static Tweener DOFade(this Material _target, float _endValue, float _duration)
         {
-            return new Tweener(_target, _duration, () =>
-            {
-                float from = _target.color.a;
-                return t => _target.color.a = Mathf.Lerp(from, _endValue, t);
-            });
+            return To(_target, _duration, () => _target.color.a, v => _target.color.a = v, (from, t) => Mathf.Lerp(from, _endValue, t));
         }
 
         public static Tweener DOColor(this Graphic _target, Color _endValue, float _duration)
         {
-            return new Tweener(_target, _duration, () =>
-            {
-                Color from = _target.color;
-                return t => _target.color = Color.Lerp(from, _endValue, t);
-            });
+            return To(_target, _duration, () => _target.color, v => _target.color = v, (from, t) => Color.Lerp(from, _endValue, t));
         }
 
         public static Tweener DONormalizedPos(this ScrollRect _target, Vector2 _endValue, float _duration)
         {
-            return new Tweener(_target, _duration, () =>
-            {
-                Vector2 from = _target.normalizedPosition;
-                return t => _target.normalizedPosition = Vector2.Lerp(from, _endValue, t);
-            });
+            return To(_target, _duration, () => _target.normalizedPosition, v => _target.normalizedPosition = v, (from, t) => Vector2.Lerp(from, _endValue, t));
         }
     }
 }
