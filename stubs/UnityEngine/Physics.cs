@@ -75,6 +75,11 @@ namespace UnityEngine
             foreach (Collider own in s_Colliders.ToList())
             {
                 Rigidbody body = own.GetComponent<Rigidbody>();
+                if (body != null && body.isKinematic)
+                {
+                    // A kinematic body moves only as its script sets it, so it keeps no velocity.
+                    body.velocity = Vector3.zero;
+                }
                 if (body == null || body.isKinematic || !own.Solid)
                 {
                     continue;
