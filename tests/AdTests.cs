@@ -37,15 +37,23 @@ public class AdTests : GameTest
 
     private static Transform Cards => Field<RectTransform>(EndGameUIScript.Instance, "m_AchievementsContainer");
 
+    private static void JumpUntilFall()
+    {
+        for (int i = 0; i < 12 && GameController.Instance.GetGameState == GameStates.play; i++)
+        {
+            Jump(1);
+        }
+        Assert.Equal(GameStates.lose, GameController.Instance.GetGameState);
+    }
+
     [Fact]
     public void ExtraLifeAdDropsTheCubeOverTheLastTowerOnce()
     {
         UnityEngine.Random.InitState(9);
         StartPlaying();
-        Vector3 tower = Find("BigTower(Clone)").transform.position;
-        Jump(0.8f);
-        Jump(1);
-        Jump(1);
+        JumpUntilFall();
+        Vector3 tower = EngineLoop.Roots.Select(go => go.GetComponentInChildren<PlatformScript>()).Where(p => p != null && p.IsPlayerLanded)
+            .Select(p => p.transform.parent.position).OrderBy(p => p.x).Last();
         Run("click ExtraLifeAdContainer/ShowAd", "wait 0.6");
         Transform player = Find("Player").transform;
         Assert.Equal(tower.x, player.position.x, 3);
@@ -55,8 +63,7 @@ public class AdTests : GameTest
         Run("wait 1");
         Assert.Equal(player.position.x - 8, Find("Main Camera").transform.position.x, 3);
         Assert.Equal(tower + new Vector3(0, 0.5f), player.position);
-        Jump(1);
-        Assert.Equal(GameStates.lose, GameController.Instance.GetGameState);
+        JumpUntilFall();
         Assert.Null(Game.Find("ExtraLifeAdContainer"));
         Find("DoubleCoinsAdContainer");
     }
