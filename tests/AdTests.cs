@@ -82,7 +82,7 @@ public class AdTests : GameTest
         Find(_times == 1 ? "InputContainer" : "LoseContainer");
         Run("wait 0.6");
         Assert.Equal(6 * _times + 50, Coins);
-        Assert.Equal(0, Cards.childCount);
+        Assert.Equal(0, Cards.Cast<Transform>().Count());
         Find("InputContainer");
     }
 

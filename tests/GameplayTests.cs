@@ -34,7 +34,7 @@ public class GameplayTests : GameTest
         Run("press", "wait 0.5");
         Assert.InRange(Field<float>(player, "m_JumpPower"), 0.48f, 0.52f);
         GameObject dots = Find("TrajectoryDotsContainer");
-        Assert.Equal(50, dots.transform.childCount);
+        Assert.Equal(50, dots.transform.Cast<Transform>().Count());
 
         Run("release", "wait 0.02");
         Vector3 velocity = Player.GetComponent<Rigidbody>().velocity;

@@ -82,16 +82,6 @@ namespace UnityEngine
             get { return m_Parent == null ? this : m_Parent.root; }
         }
 
-        public int childCount
-        {
-            get { return m_Children.Count; }
-        }
-
-        public Transform GetChild(int _index)
-        {
-            return m_Children[_index];
-        }
-
         public void SetParent(Transform _parent, bool _worldPositionStays = true)
         {
             Vector3 world = position;

@@ -201,19 +201,18 @@ namespace UnityEngine.UI
     public class HorizontalLayoutGroup : MonoBehaviour
     {
         public RectOffset padding = new RectOffset();
-        public float spacing;
 
         private void LateUpdate()
         {
             RectTransform rect = (RectTransform)transform;
             List<RectTransform> children = rect.Cast<RectTransform>().Where(c => c.gameObject.activeSelf).ToList();
-            float width = padding.left + padding.right + children.Sum(c => c.sizeDelta.x) + spacing * System.Math.Max(0, children.Count - 1);
+            float width = padding.left + padding.right + children.Sum(c => c.sizeDelta.x);
             rect.sizeDelta = new Vector2(width, rect.sizeDelta.y);
             float x = rect.rect.x + padding.left;
             foreach (RectTransform child in children)
             {
                 child.localPosition = new Vector3(x + child.pivot.x * child.sizeDelta.x, child.localPosition.y, child.localPosition.z);
-                x += child.sizeDelta.x + spacing;
+                x += child.sizeDelta.x;
             }
         }
     }
