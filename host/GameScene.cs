@@ -140,17 +140,9 @@ public static class GameScene
             Button("ShowAd", offer, gameMenu.ShowAdButtonClick, 0, -200);
             Button("CloseAd", offer, gameMenu.CloseAdButtonClick, 440, 300);
         }
-        foreach (object[] field in new[]
-        {
-            new object[] { "m_GameInterfaceContainer", hud }, new object[] { "m_GameMenuCanvasGroup", Group(menu) },
-            new object[] { "m_ScoreText", Label("ScoreText", menu, "", 0, 700) }, new object[] { "m_BestScoreText", Label("BestScoreText", menu, "", 0, 600) },
-            new object[] { "m_LoseContainer", lose }, new object[] { "m_InputContainer", input },
-            new object[] { "m_ExtraLifeAdContainer", extraLife }, new object[] { "m_DoubleCoinsAdContainer", doubleCoins },
-            new object[] { "m_PlayerNameInputField", Input("PlayerNameInputField", input, "Enter name") },
-            new object[] { "m_CurrencyText", Label("CurrencyText", menu, "", 400, 850) },
-        })
-        {
-            Set(gameMenu, (string)field[0], field[1]);
-        }
+        Fill(gameMenu, "m_GameInterfaceContainer", hud, "m_GameMenuCanvasGroup", Group(menu),
+            "m_ScoreText", Label("ScoreText", menu, "", 0, 700), "m_BestScoreText", Label("BestScoreText", menu, "", 0, 600),
+            "m_LoseContainer", lose, "m_InputContainer", input, "m_ExtraLifeAdContainer", extraLife, "m_DoubleCoinsAdContainer", doubleCoins,
+            "m_PlayerNameInputField", Input("PlayerNameInputField", input, "Enter name"), "m_CurrencyText", Label("CurrencyText", menu, "", 400, 850));
     }
 }

@@ -49,19 +49,11 @@ public static class MenuScene
         BuildRating(rating, prefabs);
         BuildSkins(skins);
 
-        foreach (object[] field in new[]
-        {
-            new object[] { "m_MainMenuCanvasGroup", Group(menu) }, new object[] { "m_ToggleGroup", group },
-            new object[] { "m_TogglesCanvasGroup", Group(toggles) }, new object[] { "m_MainMenuContainer", home },
-            new object[] { "m_SettingsContainer", settings }, new object[] { "m_AchievemntsContainer", achievements },
-            new object[] { "m_RatingContainer", rating }, new object[] { "m_SkinsContainer", skins },
-            new object[] { "m_Previewcube", previewCube }, new object[] { "m_CurrencyText", currency },
-            new object[] { "m_SettignsToggle", settingsToggle }, new object[] { "m_AchievementsToggle", achievementsToggle },
-            new object[] { "m_RatingToggle", ratingToggle }, new object[] { "m_SkinsToggle", skinsToggle },
-        })
-        {
-            Set(mainMenu, (string)field[0], field[1]);
-        }
+        Fill(mainMenu, "m_MainMenuCanvasGroup", Group(menu), "m_ToggleGroup", group, "m_TogglesCanvasGroup", Group(toggles),
+            "m_MainMenuContainer", home, "m_SettingsContainer", settings, "m_AchievemntsContainer", achievements,
+            "m_RatingContainer", rating, "m_SkinsContainer", skins, "m_Previewcube", previewCube, "m_CurrencyText", currency,
+            "m_SettignsToggle", settingsToggle, "m_AchievementsToggle", achievementsToggle, "m_RatingToggle", ratingToggle,
+            "m_SkinsToggle", skinsToggle);
     }
 
     private static void BuildManagers()
@@ -95,11 +87,9 @@ public static class MenuScene
         RectTransform colors = Ui("ColorToggles", _panel, 0, -300);
         ToggleGroup group = colors.gameObject.AddComponent<ToggleGroup>();
         SettingsMenuScript settings = _panel.gameObject.AddComponent<SettingsMenuScript>();
-        Set(settings, "m_PlayerName", Input("PlayerName", _panel, "Enter name"));
-        Set(settings, "m_VFXSlider", Slider("VFXSlider", _panel));
-        Set(settings, "m_MusicSlider", Slider("MusicSlider", _panel));
-        Set(settings, "m_WhiteToggle", Toggle("WhiteToggle", colors, group, settings.ChangeColorMode));
-        Set(settings, "m_BlackToggle", Toggle("BlackToggle", colors, group, null));
+        Fill(settings, "m_PlayerName", Input("PlayerName", _panel, "Enter name"), "m_VFXSlider", Slider("VFXSlider", _panel),
+            "m_MusicSlider", Slider("MusicSlider", _panel), "m_WhiteToggle", Toggle("WhiteToggle", colors, group, settings.ChangeColorMode),
+            "m_BlackToggle", Toggle("BlackToggle", colors, group, null));
     }
 
     public static RectTransform AchievementCard(Transform _prefabs)
@@ -126,14 +116,10 @@ public static class MenuScene
         ScrollRect total = Scroll("TotalRecords", _panel, "TotalRecordsContainer", false);
         total.gameObject.SetActive(false);
         RectTransform positions = Ui("PositionTextContainer", _panel, 0, -700);
-        Set(rating, "m_SingleRatingButton", Toggle("SingleRatingButton", tabs.transform, tabs, on => { rating.RatingButtonClicks(); best.gameObject.SetActive(on); }, true));
-        Set(rating, "m_TotalRatingButton", Toggle("TotalRatingButton", tabs.transform, tabs, on => { rating.RatingButtonClicks(); total.gameObject.SetActive(on); }));
-        Set(rating, "m_RecordItemPrefab", row.gameObject);
-        Set(rating, "m_BestRecordsContainer", best.content);
-        Set(rating, "m_TotalRecordsContainer", total.content);
-        Set(rating, "m_PositionTextContainer", positions);
-        Set(rating, "m_SingleText", Label("SingleText", positions));
-        Set(rating, "m_TotalText", Label("TotalText", positions));
+        Fill(rating, "m_SingleRatingButton", Toggle("SingleRatingButton", tabs.transform, tabs, on => { rating.RatingButtonClicks(); best.gameObject.SetActive(on); }, true),
+            "m_TotalRatingButton", Toggle("TotalRatingButton", tabs.transform, tabs, on => { rating.RatingButtonClicks(); total.gameObject.SetActive(on); }),
+            "m_RecordItemPrefab", row.gameObject, "m_BestRecordsContainer", best.content, "m_TotalRecordsContainer", total.content,
+            "m_PositionTextContainer", positions, "m_SingleText", Label("SingleText", positions), "m_TotalText", Label("TotalText", positions));
     }
 
     /// <summary>

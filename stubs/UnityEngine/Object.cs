@@ -53,11 +53,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public static T Instantiate<T>(T _original) where T : Object
-        {
-            return Instantiate(_original, null);
-        }
-
         public static T Instantiate<T>(T _original, Transform _parent) where T : Object
         {
             return Clone(_original, _parent, null);
