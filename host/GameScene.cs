@@ -38,31 +38,19 @@ public static class GameScene
         Add<GameController>(Obj("GameController"), "m_Camera", camera);
         Obj("InputController").AddComponent<InputController>();
         Obj("LevelController").AddComponent<LevelController>();
-        Obj("WorldObjectsController").AddComponent<WorldObjectsController>();
+        WorldObjectsController world = Obj("WorldObjectsController").AddComponent<WorldObjectsController>();
         BuildColorSchemes();
         Add<CameraSimpleScript>(Obj("CubeFollower"), "m_FolowObjectCube", player.transform, "m_IndentFromPlayer", new Vector3(0, 2, -6));
 
         Add<PlatformScript>(Box("StartPlatform", null, -0.75f, new Vector3(4, 0.5f, 2), Color.white), "m_IsStartPlatform", true);
         Box("DeadArea", null, -40, new Vector3(1000000, 2, 100), Color.black).AddComponent<DeadAreaScript>();
 
-        Set(FindComponent<WorldObjectsController>(), "WorldObjects", List(
+        Set(world, "WorldObjects", List(
             Tower("BasicTower", prefabs, TowerScript.TowerTypes.BasicTower, 4, false),
             Tower("DoubleTower", prefabs, TowerScript.TowerTypes.DoubleTower, 6, true),
             Tower("BigTower", prefabs, TowerScript.TowerTypes.BigTower, 8, false)));
 
         BuildInterface(prefabs);
-    }
-
-    private static T FindComponent<T>() where T : Component
-    {
-        foreach (GameObject go in EngineLoop.Roots)
-        {
-            if (go.GetComponent<T>() != null)
-            {
-                return go.GetComponent<T>();
-            }
-        }
-        return null;
     }
 
     private static void BuildColorSchemes()
