@@ -33,7 +33,7 @@ public static class GameScene
         player.AddComponent<AudioSource>();
         player.AddComponent<BoxCollider>();
         Add<PlayerController>(player, "m_TrajectoryDotPrefab", dot, "m_TrajectoryDotsContainer", Obj("TrajectoryDotsContainer"),
-            "m_TrajectoryDotColor", Color.white);
+            "m_TrajectoryDotColor", Color.white, "m_JumpForseCoef", 100);
 
         Add<GameController>(Obj("GameController"), "m_Camera", camera);
         Obj("InputController").AddComponent<InputController>();

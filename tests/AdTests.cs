@@ -17,14 +17,14 @@ public class AdTests : GameTest
     }
 
     /// <summary>
-    /// Starts a game in the seed-7 world, where a 0.9 s jump from the start platform falls short
+    /// Starts a game in the seed-7 world, where a 0.45 s jump from the start platform falls short
     /// of the first tower.
     /// </summary>
     private static void PlayAndFall()
     {
         UnityEngine.Random.InitState(7);
         Run("click StartGame", "wait 1.5");
-        Jump(0.9f);
+        Jump(0.45f);
         Assert.Equal(GameStates.lose, GameController.Instance.GetGameState);
     }
 
@@ -41,7 +41,7 @@ public class AdTests : GameTest
     {
         for (int i = 0; i < 12 && GameController.Instance.GetGameState == GameStates.play; i++)
         {
-            Jump(1);
+            Jump(0.65f);
         }
         Assert.Equal(GameStates.lose, GameController.Instance.GetGameState);
     }
@@ -77,7 +77,7 @@ public class AdTests : GameTest
         PlayAndFall();
         ScoreManager.Instance.GameCurreny = 6;
         Run("click ShowAd", "wait 1.5");
-        Jump(0.9f);
+        Jump(0.45f);
         Run("click DoubleCoinsAdContainer/" + _button);
         Find(_times == 1 ? "InputContainer" : "LoseContainer");
         Run("wait 0.6");
@@ -137,7 +137,7 @@ public class AdTests : GameTest
         Assert.False(GameController.Instance.ExtraLife);
         Assert.Single(EngineLoop.Roots, go => go.name == "AudioManager");
 
-        Jump(0.9f);
+        Jump(0.45f);
         Run("click CloseAd", "click CloseInput", "click Home", "wait 0.1");
         Assert.Equal("7", TextOf("MainMenuContainer/CurrencyText"));
         foreach (string manager in new[] { "AudioManager", "StatisticController", "GameCurrencyController", "AdMobController" })

@@ -38,12 +38,12 @@ public class GameplayTests : GameTest
 
         Run("release", "wait 0.02");
         Vector3 velocity = Player.GetComponent<Rigidbody>().velocity;
-        Assert.InRange(velocity.x, 4.8f, 5.2f);
-        Assert.InRange(velocity.y, 23, 27);
+        Assert.InRange(velocity.x, 9.6f, 10.4f);
+        Assert.InRange(velocity.y, 46, 54);
         Assert.False(dots.activeSelf);
         Assert.Equal(1, StatisticController.Instance.GetStatistic.TotalJumps);
 
-        Run("press", "wait 0.05", "release", "wait 0.15");
+        Run("press", "wait 0.05", "release", "wait 0.3");
         Assert.Equal(1, StatisticController.Instance.GetStatistic.TotalJumps);
         Assert.Equal(450, Player.eulerAngles.z);
     }
@@ -72,12 +72,23 @@ public class GameplayTests : GameTest
     {
         UnityEngine.Random.InitState(5);
         StartPlaying();
-        Run("press", "wait 0.8", "release", "wait 2");
+        Run("press", "wait 0.5", "release", "wait 2");
         Assert.Equal(GameController.GameStates.play, GameController.Instance.GetGameState);
         Assert.True(Towers[0].GetComponentInChildren<PlatformScript>().IsPlayerLanded);
         Assert.Equal(0, Player.GetComponent<Rigidbody>().velocity.x);
-        Assert.InRange(ScoreManager.Instance.GetScore, 5, 8);
+        Assert.InRange(ScoreManager.Instance.GetScore, 8, 10);
         Assert.Equal("Landing", Find("AudioManager/EffectsAudio").GetComponent<AudioSource>().clip.name);
+    }
+
+    [Fact]
+    public void ATowerElevenHigherAndTenAheadIsReached()
+    {
+        StartPlaying();
+        TowerScript tower = Towers[0];
+        tower.transform.position = Player.position + new Vector3(10, 10.5f, 0);
+        Run("press", "wait 0.9", "release", "wait 2");
+        Assert.True(tower.GetComponentInChildren<PlatformScript>().IsPlayerLanded);
+        Assert.Equal(GameController.GameStates.play, GameController.Instance.GetGameState);
     }
 
     [Fact]
@@ -187,7 +198,7 @@ public class GameplayTests : GameTest
     public void FallingOnTheDeadAreaEndsThePlay()
     {
         StartPlaying();
-        Run("press", "wait 0.8", "release", "wait 2");
+        Run("press", "wait 0.45", "release", "wait 2");
         Assert.Equal(GameController.GameStates.lose, GameController.Instance.GetGameState);
         Assert.True(Player.GetComponent<Rigidbody>().isKinematic);
         Assert.False(Get<CameraScript>("Main Camera").enabled);

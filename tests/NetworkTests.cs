@@ -41,7 +41,7 @@ public class NetworkTests : GameTest
     private static void PlayAndDie()
     {
         UnityEngine.Random.InitState(7);
-        Run("click StartGame", "wait 2", "press", "wait 0.9", "release", "wait 5");
+        Run("click StartGame", "wait 2", "press", "wait 0.45", "release", "wait 5");
         Assert.Equal(GameController.GameStates.lose, GameController.Instance.GetGameState);
         Run("click CloseAd", "wait 0.5");
     }
