@@ -203,21 +203,25 @@ public enum VideoTypes
     if (type == "ExtraLife")
     {
       if (Action_LifeReward != null) Action_LifeReward();
+      AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADExtralife);
     }//  if (type == "ExtraLife")
 
     if (type == "DoubleCoin")
     {
       if (Action_DoubleCoinsReward != null) Action_DoubleCoinsReward();
+      AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADDoubleCoins);
     } // if (type == "DoubleCoin")
 
     if (type == "HourChallenge")
     {
       if (Action_HourReward != null) Action_HourReward();
+      AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADHourChallenge);
     }//if (type == "HourChallenge")
 
     if(type == "DailyX2")
     {
       if(Action_DailyReward != null) Action_DailyReward();
+      AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADDailyChallenge);
     }//if(type == "DailyX2")
 
     AppsFlyerController.Instance.SendAppsFlyerEvent(AppsFlyerController.RichEventTypes.AD_Rewarded);
@@ -227,6 +231,7 @@ public enum VideoTypes
 private void HandleExtraLifeAdClosed(object sender, EventArgs args)
 {
     AppsFlyerController.Instance.SendAppsFlyerEvent(AppsFlyerController.RichEventTypes.AD_Closed);
+    AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADClosedExtraLife);
   RequestExtraLife(extraLifeId);
   if (Action_RewardVideoClosed != null) Action_RewardVideoClosed();
 }
@@ -236,6 +241,7 @@ private void HandleExtraLifeAdClosed(object sender, EventArgs args)
 private void HandleDoubleCoinsAdClosed(object sender, EventArgs args)
 {
     AppsFlyerController.Instance.SendAppsFlyerEvent(AppsFlyerController.RichEventTypes.AD_Closed);
+    AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADClosedDoubleCoins);
   RequestDoubleCoins(doubleCoinsId);
   if (Action_RewardVideoClosed != null) Action_RewardVideoClosed();
 }
@@ -244,6 +250,7 @@ private void HandleDoubleCoinsAdClosed(object sender, EventArgs args)
 private void HandleDailyChallengeAdClosed(object sender, EventArgs args)
 {
     AppsFlyerController.Instance.SendAppsFlyerEvent(AppsFlyerController.RichEventTypes.AD_Closed);
+    AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADClosedDailyChallenge);
 	RequestDailyChallenge(dailyChallengeId);
 	if (Action_RewardVideoClosed != null) Action_RewardVideoClosed();
 }
@@ -252,6 +259,7 @@ private void HandleDailyChallengeAdClosed(object sender, EventArgs args)
 private void HandleHourChallengeAdClosed(object sender, EventArgs args)
 {
     AppsFlyerController.Instance.SendAppsFlyerEvent(AppsFlyerController.RichEventTypes.AD_Closed);
+    AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.ADClosedHourChallenge);
 	RequestHourChallenge(hourChallengeId);
 	if (Action_RewardVideoClosed != null) Action_RewardVideoClosed();
 }

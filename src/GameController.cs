@@ -82,6 +82,7 @@ public class GameController : MonoBehaviour
     public void AddDataAfterEndGame()
     {
         AppsFlyerController.Instance.SendAppsFlyerEvent(AppsFlyerController.RichEventTypes.GamePlayed);
+        AppMetricaEventsManager.Instance.SendMetricaEvent(AppMetricaEventsManager.MetricaEventType.GamePlayed);
         int score = (int)ScoreManager.Instance.GetScore;
         StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.Score, score);
         StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.BestScore, score);

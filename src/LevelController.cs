@@ -131,6 +131,7 @@ public class LevelController : MonoBehaviour
             return;
         }
         ScoreManager.Instance.ScoreCoeficient = _scoreCoeficient;
+        SpawnParameters(_bpChance, _movePlatformChance, _visibleChance);
         if (m_CurrentLevel != _level)
         {
             m_CurrentLevel = _level;
@@ -139,8 +140,6 @@ public class LevelController : MonoBehaviour
                 Action_LevelChanged();
             }
         }
-
-        SpawnParameters(_bpChance, _movePlatformChance, _visibleChance);
     }
     private void SpawnParameters(int _bpChance, int _movePlatformChance, int _visibleChance)
     {

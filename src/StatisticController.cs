@@ -58,6 +58,7 @@ public class StatisticController : MonoBehaviour
         }
 
         m_StatisticModel = LoadData();
+        RestartOneGameStatistic();
     }
 
     private void Start()

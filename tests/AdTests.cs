@@ -203,6 +203,20 @@ public class AdTests : GameTest
     }
 
     [Fact]
+    public void AfterARelaunchAGameBelowTheSavedPerGameBestLeavesIt()
+    {
+        SaveStatistic(new StatisticModel { PerfectJumpPerGame = 2 });
+        UnityEngine.Random.InitState(5);
+        Run("click StartGame", "wait 1.5");
+        Jump(0.6f);
+        Jump(0.55f);
+        Run("click CloseAd");
+        StatisticModel saved = Saved;
+        Assert.Equal(new[] { 1, 2 }, new[] { saved.PerfectJumpTotal, saved.PerfectJumpPerGame });
+        Assert.Empty(Cards.Cast<Transform>());
+    }
+
+    [Fact]
     public void PerGameBestsKeepTheLargerOfSavedAndThisGame()
     {
         SaveStatistic(new StatisticModel { PerfectJumpPerGame = 4, JumpOverTowerPerGame = 1, PerfectJumpCombo = 3 });

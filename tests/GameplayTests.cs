@@ -181,7 +181,8 @@ public class GameplayTests : GameTest
     public void ScoreBandsSetLevelChancesAndCoefficient()
     {
         StartPlaying();
-        int[][] bands = { new[] { 100, 1, 100 }, new[] { 400, 3, 80 }, new[] { 2000, 13, 10 }, new[] { 3000, 15, 5 } };
+        WorldObjectsController world = Get<WorldObjectsController>("WorldObjectsController");
+        int[][] bands = { new[] { 100, 1, 100 }, new[] { 200, 2, 90 }, new[] { 400, 3, 80 }, new[] { 2000, 13, 10 }, new[] { 3000, 15, 5 } };
         float score = 0;
         foreach (int[] band in bands)
         {
@@ -190,6 +191,8 @@ public class GameplayTests : GameTest
             Run("wait 0.02");
             Assert.Equal(band[1], LevelController.Instance.GetCurrentLevel);
             Assert.Equal(band[2], LevelController.Instance.GetBigPlatformSC);
+            Assert.Equal(new[] { LevelController.Instance.GetBigPlatformSC, LevelController.Instance.GetMovingPlatformSC, LevelController.Instance.GetInvisiblePlatformSC },
+                new[] { Field<int>(world, "m_BigPlatformSpawnChance"), Field<int>(world, "m_MovingPlatformSpawnChance"), Field<int>(world, "m_InvisiblePlatformSpawnChance") });
         }
         Assert.Equal(2.4f, Field<float>(ScoreManager.Instance, "m_ScoreCoeficient"));
     }

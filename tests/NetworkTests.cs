@@ -193,23 +193,17 @@ public class NetworkTests : GameTest
         {
             Game.Boot();
             PlayAndDie();
-            Run("click CloseInput", "click Home", "wait 1", "click ShowAdButton", "wait 1");
+            Run("click CloseInput", "click Home", "wait 1", "click ShowAdButton", "wait 1", "click OpenDailyListButton", "click GetWithAdButton", "wait 1");
             Game.Boot();
-            foreach (AppMetricaEventsManager.MetricaEventType type in Enum.GetValues<AppMetricaEventsManager.MetricaEventType>())
-            {
-                AppMetricaEventsManager.Instance.SendMetricaEvent(type);
-            }
         });
         string[] events = log.Split('\n').Where(_l => _l.Contains(" event ")).Select(_l => _l.Trim()).ToArray();
         Assert.Equal(new[]
         {
-            "AppsFlyer event af_first_launch {af_value: 1}", "AppsFlyer event af_game_played {af_value: 1}",
-            "AppsFlyer event af_ad_rewarded {af_value: 1}", "AppsFlyer event af_ad_closed {af_value: 1}",
-            "AppMetrica event AD_Extra_Life_Rewarded", "AppMetrica event AD_Double_Coins_Rewarded",
-            "AppMetrica event AD_Daily_Challenge_Rewarded", "AppMetrica event AD_Hour_Challenge_Rewarded",
-            "AppMetrica event AD_Extra_Life_Closed", "AppMetrica event AD_Double_Coins_Closed",
-            "AppMetrica event AD_Daily_Challenge_Closed", "AppMetrica event AD_Hour_Challenge_Closed",
-            "AppMetrica event Game_Played"
+            "AppsFlyer event af_first_launch {af_value: 1}", "AppsFlyer event af_game_played {af_value: 1}", "AppMetrica event Game_Played",
+            "AppMetrica event AD_Hour_Challenge_Rewarded", "AppsFlyer event af_ad_rewarded {af_value: 1}",
+            "AppsFlyer event af_ad_closed {af_value: 1}", "AppMetrica event AD_Hour_Challenge_Closed",
+            "AppMetrica event AD_Daily_Challenge_Rewarded", "AppsFlyer event af_ad_rewarded {af_value: 1}",
+            "AppsFlyer event af_ad_closed {af_value: 1}", "AppMetrica event AD_Daily_Challenge_Closed"
         }, events);
     }
 
