@@ -24,7 +24,7 @@ public static class MenuScene
         RectTransform home = Ui("MainMenuContainer", menu, 0, 0, 1080, 1920);
         Text currency = Label("CurrencyText", home, "", 400, 880);
         Button("StartGame", home, mainMenu.StartGameClick, 0, -400);
-        BuildDaily(home, prefabs);
+        BuildDaily(home, prefabs, currency);
         BuildHour(home);
 
         RectTransform toggles = Ui("Toggles", menu, 0, -860, 1080, 200);
@@ -131,8 +131,8 @@ public static class MenuScene
         scroll.movementType = ScrollRect.MovementType.Clamped;
         scroll.gameObject.AddComponent<ScrollRectController>();
         scroll.content.gameObject.AddComponent<HorizontalLayoutGroup>();
-        string[] types = { "COST", "COST", "COST", "RATE", "COST", "AD" };
-        int[] costs = { 0, 100, 500, 0, 1000, 0 };
+        string[] types = { "COST", "COST", "COST", "RATE", "COST", "COST" };
+        int[] costs = { 0, 100, 500, 0, 1000, 2000 };
         for (int i = 0; i < types.Length; i++)
         {
             RectTransform card = Ui("Skin_" + (i + 1), scroll.content, 0, 0, 300, 400);
@@ -149,7 +149,7 @@ public static class MenuScene
         Add<SkinsMenuScript>(_panel.gameObject, "m_CurrencyText", Label("CurrencyText", _panel, "", 400, 720), "m_GridContainer", scroll.content, "m_ScrollRect", scroll);
     }
 
-    private static void BuildDaily(RectTransform _home, Transform _prefabs)
+    private static void BuildDaily(RectTransform _home, Transform _prefabs, Text _currency)
     {
         RectTransform item = Ui("DailyItem", _prefabs, 0, 0, 150, 200);
         RectTransform active = Ui("ActiveContainer", item);
@@ -164,7 +164,7 @@ public static class MenuScene
         Add<DailyChallengeScript>(daily.gameObject, "m_OnContainer", Ui("OnContainer", daily), "m_OffContainer", Ui("OffContainer", daily),
             "m_DailyChallengeContainer", list, "m_ListGridContainer", Ui("ListGridContainer", list),
             "m_OpenDailyListButton", Button("OpenDailyListButton", daily), "m_GetWithAdButton", Button("GetWithAdButton", list),
-            "m_GetButton", Button("GetButton", list), "m_TimerText", Label("TimerText", daily), "m_CurrencyText", Label("CurrencyText", list),
+            "m_GetButton", Button("GetButton", list), "m_TimerText", Label("TimerText", daily), "m_CurrencyText", _currency,
             "m_DailyItemPrefab", item.gameObject, "m_GetGlow", Picture("GetGlow", list), "m_GetAdGlow", Picture("GetAdGlow", list));
     }
 

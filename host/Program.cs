@@ -181,7 +181,8 @@ public static class Game
     }
 
     /// <summary>
-    /// Every active object as an indented tree, with its world position and its text.
+    /// Every active object as an indented tree, with its world position, its text and its
+    /// materials' colours.
     /// </summary>
     public static string Screen()
     {
@@ -200,6 +201,7 @@ public static class Game
         InputField input = _go.GetComponent<InputField>();
         Toggle toggle = _go.GetComponent<Toggle>();
         Slider slider = _go.GetComponent<Slider>();
+        Renderer renderer = _go.GetComponent<Renderer>();
         if (text != null)
         {
             _screen.Append(" \"").Append(text.text).Append('"');
@@ -215,6 +217,13 @@ public static class Game
         if (slider != null)
         {
             _screen.Append(" = ").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture));
+        }
+        if (renderer != null)
+        {
+            foreach (Material material in renderer.sharedMaterials)
+            {
+                _screen.AppendFormat(CultureInfo.InvariantCulture, " ({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", material.color.r, material.color.g, material.color.b, material.color.a);
+            }
         }
         _screen.Append('\n');
         foreach (Transform child in _go.transform)

@@ -188,7 +188,7 @@ public class MenuTests : GameTest
         Assert.StartsWith("23:59:5", TextOf("DailyChallenge/TimerText"));
         Run("click OpenDailyListButton");
         Assert.Equal("GetButton takes no click\n", Game.Run("click GetButton"));
-        Assert.Equal("150", Field<Text>(Get<DailyChallengeScript>("DailyChallenge"), "m_CurrencyText").text);
+        Assert.Equal("150", TextOf("MainMenuContainer/CurrencyText"));
 
         Boot(() =>
         {

@@ -63,6 +63,11 @@ namespace UnityEngine
             get { return m_SharedMaterials[0]; }
         }
 
+        public Material[] sharedMaterials
+        {
+            get { return m_SharedMaterials; }
+        }
+
         public Bounds bounds
         {
             get
