@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,23 +9,6 @@ public class AdTests : GameTest
     private string StatisticPath => Path.Combine(m_DataDir, "Statistic.json");
     private StatisticModel Saved => JsonUtility.FromJson<StatisticModel>(File.ReadAllText(StatisticPath));
     private static int Coins => GameCurrencyController.Instance.GetCurrency;
-
-    private static void Jump(float _hold)
-    {
-        Run("press", "wait " + _hold.ToString(CultureInfo.InvariantCulture), "release", "wait 2");
-    }
-
-    /// <summary>
-    /// Starts a game in the seed-7 world, where a 0.45 s jump from the start platform falls short
-    /// of the first tower.
-    /// </summary>
-    private static void PlayAndFall()
-    {
-        UnityEngine.Random.InitState(7);
-        Run("click StartGame", "wait 1.5");
-        Jump(0.45f);
-        Assert.Equal(GameStates.lose, GameController.Instance.GetGameState);
-    }
 
     private void SaveStatistic(StatisticModel _saved)
     {

@@ -34,14 +34,15 @@ public class GameDataTests : GameTest
     [Fact]
     public void EndOfGameShowsOnlyTheAchievementsThatReachedANewStage()
     {
-        StartPlaying();
-        Run("press", "wait 0.45", "release", "wait 2", "click CloseAd", "click CloseInput");
+        Game.Boot();
+        PlayAndFall();
+        Run("click CloseAd", "click CloseInput");
         Assert.Empty(Find("LoseContainer/AchievementsContainer").GetComponentsInChildren<AchievementScript>());
 
         File.WriteAllText(Path.Combine(m_DataDir, "Statistic.json"), JsonUtility.ToJson(new StatisticModel { TotalScore = 490, DeathCount = 1 }));
-        UnityEngine.Random.InitState(7);
-        StartPlaying();
-        Run("press", "wait 0.45", "release", "wait 2", "click CloseAd", "click CloseInput");
+        Game.Boot();
+        PlayAndFall();
+        Run("click CloseAd", "click CloseInput");
         AchievementScript[] cards = Find("LoseContainer/AchievementsContainer").GetComponentsInChildren<AchievementScript>();
         Assert.Equal(new[] { AchievementsMenuScript.AchievementTypes.TotalScore }, cards.Select(c => c.GetAchievementType));
         Assert.Equal("+50", Field<Text>(cards[0], "m_CurrencyBonusText").text);

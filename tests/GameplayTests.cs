@@ -200,8 +200,8 @@ public class GameplayTests : GameTest
     [Fact]
     public void FallingOnTheDeadAreaEndsThePlay()
     {
-        StartPlaying();
-        Run("press", "wait 0.45", "release", "wait 2");
+        Game.Boot();
+        PlayAndFall();
         Assert.Equal(GameController.GameStates.lose, GameController.Instance.GetGameState);
         Assert.True(Player.GetComponent<Rigidbody>().isKinematic);
         Assert.False(Get<CameraScript>("Main Camera").enabled);

@@ -40,9 +40,7 @@ public class NetworkTests : GameTest
 
     private static void PlayAndDie()
     {
-        UnityEngine.Random.InitState(7);
-        Run("click StartGame", "wait 2", "press", "wait 0.45", "release", "wait 5");
-        Assert.Equal(GameController.GameStates.lose, GameController.Instance.GetGameState);
+        PlayAndFall();
         Run("click CloseAd", "wait 0.5");
     }
 
