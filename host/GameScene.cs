@@ -46,9 +46,9 @@ public static class GameScene
         Box("DeadArea", null, -40, new Vector3(1000000, 2, 100), Color.black).AddComponent<DeadAreaScript>();
 
         Set(world, "WorldObjects", List(
-            Tower("BasicTower", prefabs, TowerScript.TowerTypes.BasicTower, 4, false),
-            Tower("DoubleTower", prefabs, TowerScript.TowerTypes.DoubleTower, 6, true),
-            Tower("BigTower", prefabs, TowerScript.TowerTypes.BigTower, 8, false)));
+            Tower("BasicTower", prefabs, TowerScript.TowerTypes.BasicTower, 3, false),
+            Tower("DoubleTower", prefabs, TowerScript.TowerTypes.DoubleTower, 5, true),
+            Tower("BigTower", prefabs, TowerScript.TowerTypes.BigTower, 6, false)));
 
         BuildInterface(prefabs);
     }

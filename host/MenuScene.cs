@@ -161,10 +161,11 @@ public static class MenuScene
 
         RectTransform daily = Ui("DailyChallenge", _home, -300, 500);
         RectTransform list = Ui("DailyChallengeContainer", daily, 300, -300, 1000, 800, false);
-        Add<DailyChallengeScript>(daily.gameObject, "m_OnContainer", Ui("OnContainer", daily), "m_OffContainer", Ui("OffContainer", daily),
+        RectTransform off = Ui("OffContainer", daily);
+        Add<DailyChallengeScript>(daily.gameObject, "m_OnContainer", Ui("OnContainer", daily), "m_OffContainer", off,
             "m_DailyChallengeContainer", list, "m_ListGridContainer", Ui("ListGridContainer", list),
             "m_OpenDailyListButton", Button("OpenDailyListButton", daily), "m_GetWithAdButton", Button("GetWithAdButton", list),
-            "m_GetButton", Button("GetButton", list), "m_TimerText", Label("TimerText", daily), "m_CurrencyText", _currency,
+            "m_GetButton", Button("GetButton", list), "m_TimerText", Label("TimerText", off), "m_CurrencyText", _currency,
             "m_DailyItemPrefab", item.gameObject, "m_GetGlow", Picture("GetGlow", list), "m_GetAdGlow", Picture("GetAdGlow", list));
     }
 

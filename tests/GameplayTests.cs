@@ -154,13 +154,16 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void TowerGapsAndHeightsFollowTheCorrections()
+    public void TowerGapsAndHeightsFollowTheCorrectionsAndPlatformsNeverOverlap()
     {
         StartPlaying();
         TowerScript[] towers = Towers;
         for (int i = 1; i < towers.Length; i++)
         {
             Assert.True(towers[i].transform.position.x - towers[i - 1].transform.position.x >= 6);
+            Transform far = Child(towers[i - 1], "Platform");
+            Transform near = Child(towers[i], "Platform");
+            Assert.True(far.position.x + far.localScale.x / 2 <= near.position.x - near.localScale.x / 2);
             Assert.True(towers[i].transform.position.y - towers[i - 1].transform.position.y <= 11);
         }
     }

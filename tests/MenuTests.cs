@@ -185,7 +185,7 @@ public class MenuTests : GameTest
         Run("click GetButton", "wait 1");
         Assert.Equal(150, PlayerPrefs.GetInt(Constants.Currency_GameCurrency));
         Assert.Equal(4, PlayerPrefs.GetInt(Constants.DailyChallenge_CurrentDay));
-        Assert.StartsWith("23:59:5", TextOf("DailyChallenge/TimerText"));
+        Assert.StartsWith("23:59:5", TextOf("DailyChallenge/OffContainer/TimerText"));
         Run("click OpenDailyListButton");
         Assert.Equal("GetButton takes no click\n", Game.Run("click GetButton"));
         Assert.Equal("150", TextOf("MainMenuContainer/CurrencyText"));
@@ -205,7 +205,7 @@ public class MenuTests : GameTest
     public void CountdownShowsHoursMinutesSecondsToTheNextClaim()
     {
         Boot(() => PlayerPrefs.SetString(Constants.Challenge_DailyChallenge, DateTime.Now.AddSeconds(3723.5).ToString()));
-        Assert.StartsWith("01:02:0", TextOf("DailyChallenge/TimerText"));
+        Assert.StartsWith("01:02:0", TextOf("DailyChallenge/OffContainer/TimerText"));
         Assert.NotNull(Game.Find("DailyChallenge/OffContainer"));
         Run("click OpenDailyListButton");
         Assert.False(Get<Button>("GetButton").interactable);
