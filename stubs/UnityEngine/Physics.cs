@@ -89,6 +89,7 @@ namespace UnityEngine
                     body.velocity += gravity * _dt;
                 }
                 List<Collider> others = s_Colliders.Where(c => c != own && c.Solid).ToList();
+                bool rests = false;
                 foreach (int axis in new[] { 1, 0, 2 })
                 {
                     float step = body.velocity[axis] * _dt;
@@ -117,10 +118,16 @@ namespace UnityEngine
                     body.transform.position += move;
                     if (hit)
                     {
+                        rests |= axis == 1 && body.velocity.y < 0;
                         Vector3 v = body.velocity;
                         v[axis] = 0;
                         body.velocity = v;
                     }
+                }
+                if (rests)
+                {
+                    // Friction: a body that comes to rest on a box keeps no sliding speed.
+                    body.velocity = Vector3.zero;
                 }
                 foreach (Collider other in others)
                 {
