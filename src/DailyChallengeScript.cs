@@ -106,11 +106,15 @@ public class DailyChallengeScript : MonoBehaviour
         int seconds = (int)(m_Timer % 60);
         int minutes = (int)(m_Timer / 60) % 60;
         // Hours wrap at 24, so a remaining time of 90000 seconds (25 hours) shows as 01:00:00.
-        // Once m_Timer goes negative the fields turn negative too.
         int hours = (int)(m_Timer / 3600) % 24;
         string timer = string.Format("{0:00}:{1:00}:{2:00}", hours, minutes, seconds);
 
         m_TimerText.text = timer;
+
+        if (m_Timer <= 0 && !m_IsDailyChallengeReady)
+        {
+            SetActiveUIContainer();
+        }
     }
 
     void CalculateTimer()
@@ -129,8 +133,7 @@ public class DailyChallengeScript : MonoBehaviour
 
     void SetActiveUIContainer()
     {
-        // Readiness is checked only here, from OnEnable and after a claim; the countdown reaching
-        // zero while the panel stays open does not enable the button.
+        // Readiness is set here, from OnEnable, after a claim and when the countdown reaches zero.
         m_IsDailyChallengeReady = m_Timer > 0 ? false : true;
 
         m_OnContainer.gameObject.SetActive(m_IsDailyChallengeReady);
@@ -170,10 +173,8 @@ public class DailyChallengeScript : MonoBehaviour
         AudioManager.Instance.PlaySoundEffect(AudioManager.SoundEffectType.MenuTap);
         if (AdMobController.Instance.IsDailyChallengeVideoReady)
         {
+            // RewardPlayer grants the reward when the video completes and Action_DailyReward fires.
             AdMobController.Instance.ShowRewardVideo(AdMobController.VideoTypes.daily);
-            // The reward is granted right after the video is requested, without waiting for its
-            // completion callback; RewardPlayer also grants it if Action_DailyReward fires.
-            CalculateReward(m_RewardKoef);
         }
     }
 
@@ -209,6 +210,7 @@ public class DailyChallengeScript : MonoBehaviour
                 PlayerPrefs.SetInt(m_CurrentReward.GetSkinCode, 1);
                 break;
         }
+        m_CurrentReward = m_RewardsList.Find(r => r.GetDayIndex == PlayerPrefs.GetInt(Constants.DailyChallenge_CurrentDay));
 
         m_CurrencyText.text = GameCurrencyController.Instance.GetCurrency.ToString();
     }

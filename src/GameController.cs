@@ -86,13 +86,16 @@ public class GameController : MonoBehaviour
         int score = (int)ScoreManager.Instance.GetScore;
         StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.Score, score);
         StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.BestScore, score);
+        // This game is counted in memory before the bonus check, so games-played stages can open;
+        // the Death entry below then only saves.
+        StatisticController.Instance.GetStatistic.DeathCount++;
         // The achievements panel is only checked when no extra life was taken in this run.
         if (!m_IsExtraLifeGetted)
         {
             EndGameUIScript.Instance.CheckOpenedAchievements();
         }
         GameCurrencyController.Instance.CalculateAchievementsBonusCurrency();
-        StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.Death, 1);
+        StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.Death, 0);
         // The run's coins are added after the achievement bonuses, each add saving separately.
         GameCurrencyController.Instance.AddCurrency = ScoreManager.Instance.GameCurreny;
     }

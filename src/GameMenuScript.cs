@@ -173,9 +173,8 @@ public class GameMenuScript : MonoBehaviour
   {
     AudioManager.Instance.PlaySoundEffect(AudioManager.SoundEffectType.MenuTap);
 
-    // Once extra life has been used, the visible offer can only be double coins, so one button
-    // serves both.
-    if (!GameController.Instance.ExtraLife)
+    // One button serves both offers; the visible offer decides which video plays.
+    if (m_ExtraLifeAdContainer.gameObject.activeSelf)
     {
       m_ExtraLifeAdContainer.gameObject.SetActive(false);
 
@@ -234,6 +233,7 @@ public class GameMenuScript : MonoBehaviour
   {
     GameController.Instance.AddDataAfterEndGame();
 
+    m_BestScoreText.text = StatisticController.Instance.GetStatistic.BestScore.ToString();
     m_CurrencyText.text = GameCurrencyController.Instance.GetCurrency.ToString();
 
     string playerName = PlayerPrefs.GetString(Constants.Setting_PlayerName);

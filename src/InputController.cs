@@ -36,7 +36,7 @@ public class InputController : MonoBehaviour
         {
             JumpEnd();
         }
-        // Only the first touch counts; Canceled touches never raise JumpEnd.
+        // Only the first touch counts; a cancelled touch ends the jump as a release does.
         if (Input.touchCount > 0)
         {
             switch (Input.GetTouch(0).phase)
@@ -45,6 +45,7 @@ public class InputController : MonoBehaviour
 
                     JumpStart();
                     break;
+                case TouchPhase.Canceled:
                 case TouchPhase.Ended:
                     JumpEnd();
                     break;

@@ -201,6 +201,7 @@ public class PlayerController : MonoBehaviour
 
         // Example: power 0.5 and coef 50 give velocity (5, 25, 0).
         m_RigidBody.velocity = m_JumpVelocityVector * m_JumpForseCoef * m_JumpPower;
+        m_PreviusPosition = transform.position;
 
         // Weak jumps do not spin the cube.
         if(m_JumpPower > 0.35f)
@@ -286,6 +287,7 @@ public class PlayerController : MonoBehaviour
     {
         // Drops the cube from above the last tower it landed on.
         transform.position = new Vector3(m_LastlandingX, 20f, 0);
+        m_PreviusPosition = transform.position;
         GameController.Instance.GetCamera.GetComponent<CameraScript>().enabled = true;
 
         m_RigidBody.useGravity = true;

@@ -101,6 +101,7 @@ public class StatisticController : MonoBehaviour
         m_StatisticModel.JumpOverTowerPerGame = 0;
         m_StatisticModel.PerfectJumpPerGame = 0;
         m_StatisticModel.PerfectJumpCombo = 0;
+        m_PerfectJumpCombo = 0;
     }
 
     private void SaveStatistic()

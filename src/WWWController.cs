@@ -120,8 +120,9 @@ public class WWWController : MonoBehaviour
         WWW www = new WWW(m_ServerUrl, null, m_Headers);
         yield return www;
 
-        string jsonData = www.text;
-        DataFromServerModel dataFromServer = JsonUtility.FromJson<DataFromServerModel>(jsonData);
+        // A failed request replays the cached list, as offline.
+        string jsonData = string.IsNullOrEmpty(www.error) ? www.text : PlayerPrefs.GetString(Constants.DataPref_TotalRecordsData, string.Empty);
+        DataFromServerModel dataFromServer = ConvertToDataModel(jsonData);
 
         // The response is cached only when someone listens, so an unsubscribed load leaves the old
         // cache.
@@ -137,8 +138,8 @@ public class WWWController : MonoBehaviour
         WWW www = new WWW(m_ServerUrl + "?sort_by=best_position", null, m_Headers);
         yield return www;
 
-        string jsonData = www.text;
-        DataFromServerModel dataFromServer = JsonUtility.FromJson<DataFromServerModel>(jsonData);
+        string jsonData = string.IsNullOrEmpty(www.error) ? www.text : PlayerPrefs.GetString(Constants.DataPref_SingleRecordsData, string.Empty);
+        DataFromServerModel dataFromServer = ConvertToDataModel(jsonData);
 
         Debug.Log(jsonData);
 
@@ -154,8 +155,8 @@ public class WWWController : MonoBehaviour
         WWW www = new WWW(m_ServerUrl + "?uuid=" + m_UniqId, null, m_Headers);
         yield return www;
 
-        string jsonData = www.text;
-        DataFromServerModel dataFromServer = JsonUtility.FromJson<DataFromServerModel>(jsonData);
+        string jsonData = string.IsNullOrEmpty(www.error) ? www.text : PlayerPrefs.GetString(Constants.DataPref_CurrentUserData, string.Empty);
+        DataFromServerModel dataFromServer = ConvertToDataModel(jsonData);
 
         if(Action_CurrentUserLoaded != null)
         {
@@ -179,8 +180,11 @@ public class WWWController : MonoBehaviour
         WWW www = new WWW(serverUrl, form.data, m_Headers);
         yield return www;
 
-        // Set even when the request failed, so later calls go to the per-player URI.
-        PlayerPrefs.SetInt(Constants.Bool_IsPlayerCreatedOnServer, 1);
+        // Set once a request succeeded, so later calls go to the per-player URI.
+        if (string.IsNullOrEmpty(www.error))
+        {
+            PlayerPrefs.SetInt(Constants.Bool_IsPlayerCreatedOnServer, 1);
+        }
         
         if(Action_UserUpdated != null)
         {

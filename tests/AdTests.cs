@@ -34,12 +34,14 @@ public class AdTests : GameTest
         UnityEngine.Random.InitState(9);
         StartPlaying();
         JumpUntilFall();
+        float score = ScoreManager.Instance.GetScore;
         Vector3 tower = EngineLoop.Roots.Select(go => go.GetComponentInChildren<PlatformScript>()).Where(p => p != null && p.IsPlayerLanded)
             .Select(p => p.transform.parent.position).OrderBy(p => p.x).Last();
         Run("click ExtraLifeAdContainer/ShowAd", "wait 0.6");
         Transform player = Find("Player").transform;
         Assert.Equal(tower.x, player.position.x, 3);
         Assert.True(player.position.y > 15);
+        Assert.InRange(ScoreManager.Instance.GetScore - score, 0, 1);
         Assert.Equal(GameStates.play, GameController.Instance.GetGameState);
 
         Run("wait 1");
@@ -71,17 +73,17 @@ public class AdTests : GameTest
     [Fact]
     public void EndOfGameSavesStatisticsPaysStagesAndShowsOpenedAchievements()
     {
-        SaveStatistic(new StatisticModel { DeathCount = 2, TotalScore = 490, BestScore = 20, PerfectJumpCombo = 2, TotalJumps = 7 });
+        SaveStatistic(new StatisticModel { DeathCount = 4, TotalScore = 490, BestScore = 20, PerfectJumpCombo = 2, TotalJumps = 7 });
         PlayAndFall();
         int score = (int)ScoreManager.Instance.GetScore;
         Run("click CloseAd");
 
         StatisticModel saved = Saved;
-        Assert.Equal(new[] { 3, 490 + score, score, 2, 8 }, new[] { saved.DeathCount, saved.TotalScore, saved.BestScore, saved.PerfectJumpCombo, saved.TotalJumps });
+        Assert.Equal(new[] { 5, 490 + score, score, 2, 8 }, new[] { saved.DeathCount, saved.TotalScore, saved.BestScore, saved.PerfectJumpCombo, saved.TotalJumps });
         Assert.Equal(0, StatisticController.Instance.GetStatistic.PerfectJumpCombo);
-        Assert.Equal(50, Coins);
-        Assert.Equal(50, PlayerPrefs.GetInt(Constants.Currency_GameCurrency));
-        Assert.Equal(new[] { "Total score" }, Cards.Cast<Transform>().Select(c => Field<UnityEngine.UI.Text>(c.GetComponent<AchievementScript>(), "m_NameText").text));
+        Assert.Equal(100, Coins);
+        Assert.Equal(100, PlayerPrefs.GetInt(Constants.Currency_GameCurrency));
+        Assert.Equal(new[] { "Games played", "Total score" }, Cards.Cast<Transform>().Select(c => Field<UnityEngine.UI.Text>(c.GetComponent<AchievementScript>(), "m_NameText").text));
         Find("InputContainer");
         Assert.Null(Game.Find("LoseContainer"));
     }
@@ -129,7 +131,7 @@ public class AdTests : GameTest
     }
 
     [Fact]
-    public void HourlyAdPaysOnceThenLocksAndDailyAdClaimsTwice()
+    public void HourlyAdPaysOnceThenLocksAndDailyAdPaysWhenItsVideoEnds()
     {
         Game.Boot();
         Assert.Null(Game.Find("HourChallenge/MainContainer"));
@@ -142,9 +144,9 @@ public class AdTests : GameTest
         Assert.Null(Game.Find("HourChallenge/MainContainer/OnContainer"));
 
         Run("click OpenDailyListButton", "click GetWithAdButton");
-        Assert.Equal(350, Coins);
+        Assert.Equal(300, Coins);
         Run("wait 0.6");
-        Assert.Equal(400, Coins);
+        Assert.Equal(350, Coins);
         Assert.Equal(2, PlayerPrefs.GetInt(Constants.DailyChallenge_CurrentDay));
 
         PlayAndFall();
@@ -172,6 +174,10 @@ public class AdTests : GameTest
         PlayAndFall();
         Find(_shown);
         Assert.Equal(_shown == "InputContainer" ? 1 : 0, Saved.DeathCount);
+        Run("click ShowAd", "wait 0.6");
+        Assert.Equal(_shown == "ExtraLifeAdContainer" ? 0 : 1, Saved.DeathCount);
+        Run("wait 30");
+        Assert.True(AdMobController.Instance.IsExtraLifeVideoReady && AdMobController.Instance.IsDoubleCoinsVideoReady);
     }
 
     [Fact]
@@ -206,10 +212,13 @@ public class AdTests : GameTest
         current.PerfectJumpPerGame = 2;
         current.JumpOverTowerPerGame = 3;
         current.PerfectJumpCombo = 5;
+        StatisticController.Instance.PerfectJumpData(true);
         StatisticController.Instance.AddNewData(StatisticController.StatisticDataType.Death, 1);
 
         StatisticModel saved = Saved;
         Assert.Equal(new[] { 4, 3, 5 }, new[] { saved.PerfectJumpPerGame, saved.JumpOverTowerPerGame, saved.PerfectJumpCombo });
         Assert.Equal(new[] { 0, 0, 0 }, new[] { current.PerfectJumpPerGame, current.JumpOverTowerPerGame, current.PerfectJumpCombo });
+        StatisticController.Instance.PerfectJumpData(true);
+        Assert.Equal(1, current.PerfectJumpCombo);
     }
 }

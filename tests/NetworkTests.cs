@@ -114,6 +114,12 @@ public class NetworkTests : GameTest
         Run("click TotalRatingButton");
         Assert.Equal(new[] { "9" }, Rows("TotalRecordsContainer", "ScoreText"));
         Assert.Equal("You <b>1</b> in total rating", TextOf("TotalText"));
+
+        Online().Stop();
+        m_Server = null;
+        Game.Boot();
+        OpenRating();
+        Assert.Equal(new[] { "Me" }, Rows("BestRecordsContainer", "NameText"));
     }
 
     [Fact]
@@ -146,6 +152,10 @@ public class NetworkTests : GameTest
         Assert.Empty(server.Players);
 
         PlayerPrefs.SetString(Constants.Setting_PlayerName, "Ann");
+        server.Stop();
+        WWWController.Instance.CreateOrUpdateUser("Ann", 5, 5);
+        Run("wait 0.1");
+        server = Online();
         WWWController.Instance.CreateOrUpdateUser("Ann", 10, 10);
         Run("wait 0.1");
         WWWController.Instance.CreateOrUpdateUser("Ann", 25, 15);
