@@ -29,8 +29,7 @@ public class EndGameUIScript : MonoBehaviour
     {
         StatisticModel startStatistic = StatisticController.Instance.GetStatisticFromFile;
         StatisticModel endStatistic = StatisticController.Instance.GetStatistic;
-        string json = Resources.Load<TextAsset>(Constants.Resourses_AchievementsPath).text;
-        AchievementsListModel achievements = JsonUtility.FromJson<AchievementsListModel>(json);
+        AchievementsListModel achievements = GameCurrencyController.Instance.LoadAchievemets();
 
         foreach (AchievementModel achievement in achievements.AchievementsList)
         {

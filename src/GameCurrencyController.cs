@@ -91,7 +91,7 @@ public class GameCurrencyController : MonoBehaviour
         }
     }
 
-    private AchievementsListModel LoadAchievemets()
+    public AchievementsListModel LoadAchievemets()
     {
         // Reads the achievement list from Resources on every call; a missing asset throws here.
         string Json = Resources.Load<TextAsset>(Constants.Resourses_AchievementsPath).text;
