@@ -91,12 +91,12 @@ public class HourChallengeScript : MonoBehaviour
 
     void SetActiveUIContainer()
     {
-        bool m_IsHourChallengeReady = m_Timer > 0 ? false : true;
+        bool isHourChallengeReady = m_Timer > 0 ? false : true;
 
         // Stops Update from ticking once ready so SetActiveUIContainer is not called every frame.
-        m_isCalculateTimer = !m_IsHourChallengeReady;
-        m_OnContainer.gameObject.SetActive(m_IsHourChallengeReady);
-        m_OffContainer.gameObject.SetActive(!m_IsHourChallengeReady);
+        m_isCalculateTimer = !isHourChallengeReady;
+        m_OnContainer.gameObject.SetActive(isHourChallengeReady);
+        m_OffContainer.gameObject.SetActive(!isHourChallengeReady);
     }
 
     void ShowAdButtonClick()

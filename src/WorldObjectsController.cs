@@ -91,19 +91,19 @@ public class WorldObjectsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns an X offset despite the local name. Rules: a wide tower gets at least 3 units; two
-    /// wide towers in a row get 1-2 more when close; a basic tower is pulled in by a fortieth of
-    /// the gap; a basic tower after a wide one is pushed out when under 5.
+    /// Returns an X offset. Rules: a wide tower gets at least 3 units; two wide towers in a row get
+    /// 1-2 more when close; a basic tower is pulled in by two fifths of the gap; a basic tower after
+    /// a wide one is pushed out when under 5.
     /// </summary>
     private float CalculateCorrectionXAxis(float _xPos)
     {
-        float yCorrection = 0;
+        float xCorrection = 0;
 
         if (m_CurrentIndex == TowerScript.TowerTypes.BigTower || m_CurrentIndex == TowerScript.TowerTypes.DoubleTower)
         {
             if (_xPos < 3)
             {
-                yCorrection += 2;
+                xCorrection += 2;
             }
         }
 
@@ -113,7 +113,7 @@ public class WorldObjectsController : MonoBehaviour
             {
                 if (m_PreviosIndex == TowerScript.TowerTypes.BigTower || m_PreviosIndex == TowerScript.TowerTypes.DoubleTower)
                 {
-                    yCorrection += Random.Range(1f, 2f);
+                    xCorrection += Random.Range(1f, 2f);
                 }
             }
         }
@@ -123,18 +123,18 @@ public class WorldObjectsController : MonoBehaviour
             if (m_PreviosIndex == TowerScript.TowerTypes.BasicTower || _xPos > 5)
             {
                 // Example: a gap of 7.5 shrinks by 3 to 4.5.
-                yCorrection -= _xPos / 2.5f;  
+                xCorrection -= _xPos / 2.5f;  
             }
         }
 
         if (m_PreviosIndex == TowerScript.TowerTypes.DoubleTower || m_PreviosIndex == TowerScript.TowerTypes.BigTower)
         {
-            if (m_CurrentIndex == TowerScript.TowerTypes.BasicTower && ((_xPos + yCorrection) < 5))
+            if (m_CurrentIndex == TowerScript.TowerTypes.BasicTower && ((_xPos + xCorrection) < 5))
             {
-                yCorrection += Random.Range(2f, 3f);
+                xCorrection += Random.Range(2f, 3f);
             }
         }
-        return yCorrection;
+        return xCorrection;
     }
 
     /// <summary>
@@ -143,14 +143,14 @@ public class WorldObjectsController : MonoBehaviour
     /// </summary>
     private float CalculateCorrectionYAxis(float _yPos)
     {
-        float zCorrection = 0;
+        float yCorrection = 0;
 
         if (m_PreviosYpos < _yPos && Mathf.Abs(_yPos - m_PreviosYpos) > 8)
         {
-            zCorrection -= 3f;
+            yCorrection -= 3f;
         }
 
-        return zCorrection;
+        return yCorrection;
     }
 
     /// <summary>
