@@ -78,8 +78,7 @@ public class GameCurrencyController : MonoBehaviour
             int endValue = GetValueFromStatitic(endStatistic, achievement.AchievementType);
             if (startValue < endValue)
             {
-                List<AchievementStage> openedStages = null;
-                openedStages = achievement.Stages.Where(a => a.StageValue <= endValue && a.StageValue > startValue).ToList<AchievementStage>();
+                List<AchievementStage> openedStages = achievement.Stages.Where(a => a.StageValue <= endValue && a.StageValue > startValue).ToList();
                 if (openedStages != null && openedStages.Count > 0)
                 {
                     foreach (AchievementStage stage in openedStages)

@@ -52,12 +52,11 @@ public class GameMenuScript : MonoBehaviour
     // Starting from identity makes the 720° spin (two full turns) end upright.
     player.rotation = Quaternion.identity;
 
-    sequence = DOTween.Sequence();
     sequence
       .Append(player.DOMove(new Vector3(0.0f, 0.0f, 0.0f), 1.0f))
       .Join(player.DORotate(new Vector3(0.0f, 0.0f, 720.0f), 1.0f, RotateMode.FastBeyond360))
-      .Join(camera.transform.DOMove(new Vector3(-8.0f, 11.25f, -15.0f), 1.0f))
-      .Join(camera.transform.DORotate(new Vector3(20.0f, 40.0f, 0.0f), 1.0f, RotateMode.Fast))
+      .Join(camera.DOMove(new Vector3(-8.0f, 11.25f, -15.0f), 1.0f))
+      .Join(camera.DORotate(new Vector3(20.0f, 40.0f, 0.0f), 1.0f, RotateMode.Fast))
       .OnComplete(() =>
       {
         // Camera follow, gravity and the play state start only after the 1 s intro, so nothing

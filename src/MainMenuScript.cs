@@ -84,7 +84,6 @@ public class MainMenuScript : MonoBehaviour
     {
         AudioManager.Instance.PlaySoundEffect(AudioManager.SoundEffectType.MenuTap);
         Sequence mySequence = DOTween.Sequence();
-        mySequence = DOTween.Sequence();
 
         mySequence.Append(m_Previewcube.DOJump(m_Previewcube.position + Vector3.up * 0.25f, 0.25f, 1, 0.25f));
         // The scene loads only after the fade completes, so the jump and fade both play out first.
@@ -121,8 +120,7 @@ public class MainMenuScript : MonoBehaviour
 
     void ShowUIContainer(RectTransform _containerToShow, Vector3 _startPosition, RectTransform _containerToHide)
     {
-        Sequence mySequence;
-        mySequence = DOTween.Sequence();
+        Sequence mySequence = DOTween.Sequence();
         mySequence.Append(_containerToHide.DOScale(Vector3.zero, 0.125f)).OnComplete(() =>
         {
             _containerToShow.position = _startPosition;

@@ -18,7 +18,6 @@ public class TowerMoveScript : MonoBehaviour
         GenerateParameters();
  
         m_ObjectToUse = GetComponent<Rigidbody>();
-        var position = m_ObjectToUse.transform.position;
  
         // Start runs only if the component is enabled, and disabling it later does not stop this
         // coroutine.
